@@ -18,8 +18,8 @@ public class IrassyaimaseArea : MonoBehaviour {
 	 void OnTriggerEnter2D(Collider2D other)
 	{
 		if (other.gameObject.tag == "Enemy") {
-			// Only NONE customers are activated, so the greeting plays once per customer.
-			if (other.gameObject.GetComponent<Enemy>().Stete == Enemy.ENEMY_STATE.ENEMY_STATE_NONE) {
+			// Only READY customers are activated, so the greeting plays once per customer.
+			if (other.gameObject.GetComponent<Enemy>().Stete == Enemy.ENEMY_STATE.ENEMY_STATE_READY) {
 				other.gameObject.GetComponent<Enemy>().enemyApper();
 				Sound.PlaySe("irasshaimase", Sound.SE_CHANNEL.SE_CHANNEL_SE_3);
 			}
