@@ -109,6 +109,7 @@ public class Enemy : MonoBehaviour
         enemyManager.hitSe();
 
         hitEffObj.transform.position = effPos;
+        effParticle.Play();
     }
 
     private void hitEff()
