@@ -122,22 +122,22 @@ namespace UnityEngine
             return max.x - min.x > -margin && max.y - min.y > -margin;
         }
 
-        // Moves the body's object out along the shallower side and takes away its speed into the other.
+        // Moves the body's object out along the shallower side, and takes away its speed into the other.
         static void PushOut(Collider2D moving, Collider2D still)
         {
-            if (!Overlap(moving, still, 0, out Vector2 min, out Vector2 max)) return;
+            Overlap(moving, still, 0, out Vector2 min, out Vector2 max);
             Box(moving, out Vector2 mMin, out Vector2 mMax);
             Box(still, out Vector2 sMin, out Vector2 sMax);
             Rigidbody2D body = Body(moving);
             float sideX = mMin.x + mMax.x < sMin.x + sMax.x ? -1 : 1, sideY = mMin.y + mMax.y < sMin.y + sMax.y ? -1 : 1;
             if (max.x - min.x < max.y - min.y)
             {
-                moving.transform.position += new Vector3(sideX * (max.x - min.x), 0);
+                moving.transform.position += new Vector3(sideX * MathF.Max(max.x - min.x, 0), 0);
                 if (body.velocity.x * sideX < 0) body.velocity.x = 0;
             }
             else
             {
-                moving.transform.position += new Vector3(0, sideY * (max.y - min.y));
+                moving.transform.position += new Vector3(0, sideY * MathF.Max(max.y - min.y, 0));
                 if (body.velocity.y * sideY < 0) body.velocity.y = 0;
             }
         }
