@@ -8,7 +8,6 @@ public class MultipleTimer : MonoBehaviour
     public enum CHANNEL
     {
         CHANNEL_GAME = 0,           //ゲーム時間（ポーズで止まる）
-        CHANNEL_SYSTEM,             //システム時間（ポーズ中も進む）
     };
 
     public class Channel
@@ -18,6 +17,7 @@ public class MultipleTimer : MonoBehaviour
         public float timeScale = 1.0f;
     }
 
+    // 1はポーズ中も進むシステム時間
     public Channel[] channel = { new Channel(), new Channel() };
 
     private static MultipleTimer instance;

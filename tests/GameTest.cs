@@ -64,14 +64,13 @@ public abstract class GameTest : IDisposable
     protected static AudioSource Channel(Sound.SE_CHANNEL ch) => Obj("Sound").GetComponentsInChildren<AudioSource>()[(int)ch];
     protected static string Playing(Sound.SE_CHANNEL ch) => Channel(ch).isPlaying ? Channel(ch).clip.name : null;
 
-    // The title, its opening skipped and the first-run help closed.
-    protected static void TitleReady()
+    // The title, its opening skipped by a touch.
+    protected static void SkipOpening()
     {
         Load("Title");
         Step();
         Input.Press(Vector2.zero);
         Step();
-        Host.Tap("HelpCloseButton");
     }
 
     // A customer that has walked in, made from the round's own prefabs (0 walks, 1 hops).

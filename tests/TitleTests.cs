@@ -71,10 +71,7 @@ public class TitleTests : GameTest
     [Fact]
     public void HelpOpensByItselfOnTheFirstRunOnlyAndBlocksTheButtonsWhileOpen()
     {
-        Load("Title");
-        Step();
-        Input.Press(Vector2.zero);
-        Step();
+        SkipOpening();
         Assert.True(Obj("HelpWindow").activeSelf);
         Assert.False(Host.Tap("EndlessButton"));
         Assert.True(Host.Tap("HelpCloseButton"));
@@ -85,10 +82,7 @@ public class TitleTests : GameTest
         Assert.True(Host.Tap("HelpCloseButton"));
 
         Fresh();
-        Load("Title");
-        Step();
-        Input.Press(Vector2.zero);
-        Step();
+        SkipOpening();
         Assert.False(Obj("HelpWindow").activeSelf);
         Assert.True(Host.Tap("EndlessButton"));
         Assert.NotNull(Find<GameControl>());
@@ -98,7 +92,8 @@ public class TitleTests : GameTest
     [Fact]
     public void TitleButtonsOpenThePolicyAndLoadTheirScenes()
     {
-        TitleReady();
+        SkipOpening();
+        Host.Tap("HelpCloseButton");
         Host.Tap("PrivacyButton");
         Assert.Contains("[OpenURL] https://www.veltebex.example/%E3%81%84%E3%81%8D", Output);
         Find<Title>().startButtonClick();
@@ -107,7 +102,7 @@ public class TitleTests : GameTest
         Assert.Contains("[Scene] StageSelect loaded", Output);
         Assert.Null(Find<Title>());
 
-        TitleReady();
+        SkipOpening();
         Assert.True(Host.Tap("CreditButton"));
         Assert.NotNull(Find<ExitGame>());
     }
