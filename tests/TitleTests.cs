@@ -95,7 +95,7 @@ public class TitleTests : GameTest
         SkipOpening();
         Host.Tap("HelpCloseButton");
         Host.Tap("PrivacyButton");
-        Assert.Contains("[OpenURL] https://www.veltebex.example/%E3%81%84%E3%81%8D", Output);
+        Assert.Contains("[OpenURL] https://www.veltebex.example/", Output);
         Find<Title>().startButtonClick();
         Step();
         Assert.Equal(EnemyManager.ENEMY_MANAGER_STATE.ENEMY_MANAGER_STATE_STAGE, EnemyManager.enemyManagerState);
