@@ -70,17 +70,18 @@ namespace UnityEngine
             }
             Collider2D[] colliders = live.SelectMany(g => g.components.OfType<Collider2D>())
                 .Where(c => c.enabled && (Body(c) == null || Body(c).simulated)).ToArray();
+            Rigidbody2D[] bodies = colliders.Select(Body).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)
             {
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if ((Body(a) == null && Body(b) == null) || !Overlap(a, b, Skin, out Vector2 min, out Vector2 max)) continue;
+                    if ((bodies[i] == null && bodies[j] == null) || !Overlap(a, b, Skin, out Vector2 min, out Vector2 max)) continue;
                     now.Add((a, b));
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (!trigger && Body(b) == null && Moves(Body(a))) PushOut(a, b);
-                    if (!trigger && Body(a) == null && Moves(Body(b))) PushOut(b, a);
+                    if (!trigger && bodies[j] == null && Moves(bodies[i])) PushOut(a, b, bodies[i]);
+                    if (!trigger && bodies[i] == null && Moves(bodies[j])) PushOut(b, a, bodies[j]);
                     if (touching.Contains((a, b))) continue;
                     if (trigger)
                     {
@@ -123,12 +124,11 @@ namespace UnityEngine
         }
 
         // Moves the body's object out along the shallower side, and takes away its speed into the other.
-        static void PushOut(Collider2D moving, Collider2D still)
+        static void PushOut(Collider2D moving, Collider2D still, Rigidbody2D body)
         {
             Overlap(moving, still, 0, out Vector2 min, out Vector2 max);
             Box(moving, out Vector2 mMin, out Vector2 mMax);
             Box(still, out Vector2 sMin, out Vector2 sMax);
-            Rigidbody2D body = Body(moving);
             float sideX = mMin.x + mMax.x < sMin.x + sMax.x ? -1 : 1, sideY = mMin.y + mMax.y < sMin.y + sMax.y ? -1 : 1;
             if (max.x - min.x < max.y - min.y)
             {
