@@ -11,11 +11,13 @@ public static class Host
     public static void Main()
     {
         Start();
-        Console.WriteLine("commands: wait S, touch X Y, drag X Y, release, tap NAME, show, quit");
+        const string usage = "commands: wait S, touch X Y, drag X Y, release, tap NAME, show, quit";
+        Console.WriteLine(usage);
         string line;
         while (!Engine.quitting && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Run(line);
+            try { Run(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine(usage); }
         }
     }
 
@@ -39,7 +41,7 @@ public static class Host
             case "release": Input.Release(); Engine.Step(); break;
             case "tap": Tap(a[1]); break;
             case "show": Show(); break;
-            default: Console.WriteLine("unknown command: " + line); break;
+            default: throw new FormatException();
         }
     }
 
