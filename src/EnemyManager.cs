@@ -294,6 +294,12 @@ public class EnemyManager : MonoBehaviour
                 else
                 {
                     isGameCrearReady = true;
+                    // Enemies all killed before the last level ended get no enemyKo after it, so
+                    // the clear is reported here.
+                    if (enemyObjList.Count == 0)
+                    {
+                        StartCoroutine(DelayMethod(0.5f, () => gameControll.gameCrearRandom()));
+                    }
                 }
             }
         }

@@ -146,7 +146,7 @@ public class Title : MonoBehaviour
         doorObj.SetActive(false);
         steakObj.SetActive(true);
         steakObj.transform.localScale = new Vector3(steakScaleEndFront, steakScaleEndFront, steakScaleEndFront);
-        steakObj.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+        steakObj.transform.eulerAngles = new Vector3(0f, 0f, steakRotateEndFront);
         cameraScript.orthographicSize = cameraZoomEnd;
         HighScoreTelopText.gameObject.SetActive(true);
         HighScoreNumText.gameObject.SetActive(true);

@@ -264,4 +264,16 @@ public class RoundTests : GameTest
         Assert.Equal(1, Obj("CongraImage").transform.localScale.x);
         Assert.DoesNotContain("[AdMob]", Output);
     }
+
+    [Fact]
+    public void RoundWhoseCustomersAreAllServedBeforeTheLastLevelEndsClearsWhenItEnds()
+    {
+        Load("Game");
+        Find<EnemyManager>().debugNextWaveTime = 1;
+        Step();
+        Customer(3).steakHit(Vector3.zero);
+        Wait(4);
+        Assert.True(Obj("ResultWindow").activeSelf);
+        Assert.True(Obj("CongraImage").activeSelf);
+    }
 }
