@@ -197,10 +197,10 @@ public class GameControl : MonoBehaviour {
 	/// <param name="p2">ベクトルの終点（スワイプ開始座標の始点=touchStartPos）</param>
 	/// <returns></returns>
 	public float GetAim(Vector2 p1, Vector2 p2) {
-		float p1x = p2.x - p1.x;
-		float p1y = p2.y - p1.y;
-		float dx = Mathf.Atan2(p1y, p1x);
-		return dx * 180 / Mathf.PI;
+		float dx = p2.x - p1.x;
+		float dy = p2.y - p1.y;
+		float rad = Mathf.Atan2(dy, dx);
+		return rad * 180 / Mathf.PI;
 	}
 
 	public void pauseButtonClick(){
