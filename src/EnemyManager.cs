@@ -88,9 +88,8 @@ public class EnemyManager : MonoBehaviour
     {
         // Raises the popup by a quarter of the sprite height.
         pos.y += (spriteHeight/4);
-        Vector3 generatePos = pos;
         hukidasiScr.gameObject.SetActive(true);
-        hukidasiScr.gameObject.transform.position = new Vector3(generatePos.x, generatePos.y, hukidasiScr.gameObject.transform.position.z);
+        hukidasiScr.gameObject.transform.position = new Vector3(pos.x, pos.y, hukidasiScr.gameObject.transform.position.z);
 
         hukidasiScr.setText("ヒレステーキ４００グラムください");
     }

@@ -60,7 +60,6 @@ public class GameControl : MonoBehaviour {
 		steakObjNow = null;
 		confettiEffParticle = confettiEffObj.GetComponent<ParticleSystem>();
 
-		AudioSource[] audioSource = GetComponents<AudioSource>();
 		Sound.LoadBgm("gameBGM", "BGM/tw079");
 		Sound.LoadSe("crearJingle", "Voice/people_people-performance-cheer1");
 		Sound.BgmChageVol(1.0f);
@@ -84,7 +83,7 @@ public class GameControl : MonoBehaviour {
 				isFadeOut			= false;
                 Sound.StopBgm();
 			}
-            float deltaFadeVol = 1 - ((float)FadeDeltaCount / (float)FadeOutCount);
+            float deltaFadeVol = 1 - ((float)FadeDeltaCount / FadeOutCount);
             Sound.BgmChageVol(deltaFadeVol);
         }
 	}

@@ -76,7 +76,7 @@ public class Steak : MonoBehaviour {
 			if(isGround == false){
                 isGround = true;
 				nextTime = MultipleTimer.Instance.channel[0].time;
-				steakEraceLimit =	MultipleTimer.Instance.channel[0].time + (float)steakEraceTime;
+				steakEraceLimit =	MultipleTimer.Instance.channel[0].time + steakEraceTime;
             }
 		}
 

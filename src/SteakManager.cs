@@ -73,7 +73,7 @@ public class SteakManager : MonoBehaviour {
 					Sound.StopSe(Sound.SE_CHANNEL.SE_CHANNEL_SE_1);
 					Sound.PlaySe("puyon", Sound.SE_CHANNEL.SE_CHANNEL_SE_2);
 					// ステーキオブジェクトを生成
-					GameObject stkObj  = (GameObject)Instantiate(steakPrefab);
+					GameObject stkObj  = Instantiate(steakPrefab);
 					// ステーキの星のRigidBodyを無効にして押しても止まらなくする
 					stkObj.GetComponent<Rigidbody2D>().isKinematic	= true;
 					// 当たり判定も無効にしておく（制限する天体オブジェクトがずれるのを防ぐため）
