@@ -79,7 +79,7 @@ public class Enemy : MonoBehaviour
         {
             case ENEMY_STATE.ENEMY_STATE_READY:
                 Vector3 pos = gameObject.transform.position;
-                pos.x -= readyMoveDist * MultipleTimer.Instance.channel[0].deltaTime;
+                pos.x -= readyMoveDist * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
                 gameObject.transform.position = new Vector3(pos.x, pos.y, pos.z);
                 break;
             case ENEMY_STATE.ENEMY_STATE_ALIVE:
@@ -104,7 +104,7 @@ public class Enemy : MonoBehaviour
     public void steakHit(Vector3 effPos)
     {
         hitPoint--;
-        nextTime = MultipleTimer.Instance.channel[0].time;
+        nextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time;
         state = ENEMY_STATE.ENEMY_STATE_HIT;
         enemyManager.hitSe();
 
@@ -117,7 +117,7 @@ public class Enemy : MonoBehaviour
         // With interval 1 and flashNum 5, the toggles fall at about 0, 1, 2, 3 and 4 seconds after
         // the hit. The odd count leaves the renderer off, which is why the else branch turns it
         // back on.
-        if (MultipleTimer.Instance.channel[0].time > nextTime)
+        if (MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time > nextTime)
         {
             render.enabled = !render.enabled;
             nextTime += interval;

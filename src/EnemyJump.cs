@@ -7,7 +7,7 @@ public class EnemyJump : Enemy
     protected override void moveWork()
     {
         Vector3 pos = gameObject.transform.position;
-        pos.x -= moveDist * MultipleTimer.Instance.channel[0].deltaTime;
+        pos.x -= moveDist * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
         gameObject.transform.position = new Vector3(pos.x, pos.y, pos.z);
 
         // The flag is cleared before the force is added, so there is one jump per ground contact

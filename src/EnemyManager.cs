@@ -188,16 +188,16 @@ public class EnemyManager : MonoBehaviour
         {
             // With interval 5, low 0 and high 1, the first spawn comes 5–6 seconds in. Float
             // Random.Range includes both ends.
-            nextTime = MultipleTimer.Instance.channel[0].time + randomLevelList[randomLevel].randomInterval + UnityEngine.Random.Range(randomLevelList[randomLevel].randomAddLow, randomLevelList[randomLevel].randomAddHigh);
+            nextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + randomLevelList[randomLevel].randomInterval + UnityEngine.Random.Range(randomLevelList[randomLevel].randomAddLow, randomLevelList[randomLevel].randomAddHigh);
             // With a single level, levelUpNextTime stays -1. The first Update then passes the
             // level check at once and marks the game ready to clear.
             if((randomLevel+1)< randomLevelList.Count)
             {
-                levelUpNextTime = MultipleTimer.Instance.channel[0].time + randomLevelList[randomLevel].progressTime;
+                levelUpNextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + randomLevelList[randomLevel].progressTime;
                 // A positive debugNextWaveTime overrides progressTime for every level.
                 if (debugNextWaveTime > 0)
                 {
-                    levelUpNextTime = MultipleTimer.Instance.channel[0].time + debugNextWaveTime;
+                    levelUpNextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + debugNextWaveTime;
                 }
             }
         }
@@ -265,12 +265,12 @@ public class EnemyManager : MonoBehaviour
     {
         if (isGameCrearReady == false)
         {
-            if (MultipleTimer.Instance.channel[0].time > nextTime)
+            if (MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time > nextTime)
             {
                 // Integer Random.Range excludes the upper bound. Every level needs at least one
                 // prefab.
                 int index = UnityEngine.Random.Range(0, randomLevelList[randomLevel].randomEnemyPrefabList.Count);
-                nextTime = MultipleTimer.Instance.channel[0].time + randomLevelList[randomLevel].randomInterval + UnityEngine.Random.Range(randomLevelList[randomLevel].randomAddLow, randomLevelList[randomLevel].randomAddHigh);
+                nextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + randomLevelList[randomLevel].randomInterval + UnityEngine.Random.Range(randomLevelList[randomLevel].randomAddLow, randomLevelList[randomLevel].randomAddHigh);
 
                 GameObject enemy = Instantiate(randomLevelList[randomLevel].randomEnemyPrefabList[index]);
                 enemy.GetComponent<Enemy>().enemyManager = this;
@@ -278,15 +278,15 @@ public class EnemyManager : MonoBehaviour
             }
             // Once randomLevel reaches Count, isGameCrearReady stops all further spawning and
             // level checks, so the list is never indexed past its end.
-            if (MultipleTimer.Instance.channel[0].time > levelUpNextTime)
+            if (MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time > levelUpNextTime)
             {
                 randomLevel++;
                 if (randomLevel < randomLevelList.Count)
                 {
-                    levelUpNextTime = MultipleTimer.Instance.channel[0].time + randomLevelList[randomLevel].progressTime;
+                    levelUpNextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + randomLevelList[randomLevel].progressTime;
                     if (debugNextWaveTime > 0)
                     {
-                        levelUpNextTime = MultipleTimer.Instance.channel[0].time + debugNextWaveTime;
+                        levelUpNextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + debugNextWaveTime;
                     }
                     waveTextAct(randomLevel);
                 }

@@ -8,7 +8,7 @@ public class EnemyNormal : Enemy
     protected override void moveWork()
     {
         Vector3 pos = gameObject.transform.position;
-        pos.x -= moveDist * MultipleTimer.Instance.channel[0].deltaTime;
+        pos.x -= moveDist * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
         gameObject.transform.position = new Vector3(pos.x, pos.y, pos.z);
     }
 

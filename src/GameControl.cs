@@ -55,7 +55,7 @@ public class GameControl : MonoBehaviour {
 	void Start () {
 		// Channel 0 is the game clock that pause sets to 0, so it is reset to 1 here in case the
 		// scene was left while paused.
-		MultipleTimer.Instance.channel[0].timeScale = 1.0f;
+		MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale = 1.0f;
 		scoreText.text = string.Empty + score;
 		steakObjNow = null;
 		confettiEffParticle = confettiEffObj.GetComponent<ParticleSystem>();
@@ -217,7 +217,7 @@ public class GameControl : MonoBehaviour {
 	public void pauseExe() {
 		pauseButtonObj.GetComponent<Button>().enabled = false;
 		isPause = true;
-		MultipleTimer.Instance.channel[0].timeScale = 0;
+		MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale = 0;
 		Player.GetComponent<Animator>().speed = 0;
         enemyManager.animationControl(true);
         pausableScript.pausing = true;
@@ -228,7 +228,7 @@ public class GameControl : MonoBehaviour {
 		Sound.PlaySe("button", Sound.SE_CHANNEL.SE_CHANNEL_SYSTEM_1);
 		pauseUI.SetActive(false);
 		pauseButtonObj.GetComponent<Button>().enabled = true;
-		MultipleTimer.Instance.channel[0].timeScale = 1;
+		MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale = 1;
 		Player.GetComponent<Animator>().speed = 1;
         enemyManager.animationControl(false);
         pausableScript.pausing = false;
@@ -237,7 +237,7 @@ public class GameControl : MonoBehaviour {
 		Sound.PlaySe("button", Sound.SE_CHANNEL.SE_CHANNEL_SYSTEM_1);
 		// The game clock is restored before leaving, since channel 0 may still be at 0 from a
 		// pause.
-		MultipleTimer.Instance.channel[0].timeScale = 1;
+		MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale = 1;
 		SceneController.Instance.ChangeScene("StageSelect");
 	}
 	public void titleButtonClick() {
@@ -282,7 +282,7 @@ public class GameControl : MonoBehaviour {
 	}
 
 	public void gameOver(){
-		MultipleTimer.Instance.channel[0].timeScale = 1;
+		MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale = 1;
 		SceneController.Instance.ChangeScene("Title");
 	}
 

@@ -53,11 +53,11 @@ public class Steak : MonoBehaviour {
         if(isGround)
         {
 			//地面についた後消滅までの点滅処理
-			if(MultipleTimer.Instance.channel[0].time >= nextTime){
+			if(MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time >= nextTime){
 				render.enabled = !render.enabled;
 				nextTime += interval;
 			}
-            if (MultipleTimer.Instance.channel[0].time >= steakEraceLimit) {
+            if (MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time >= steakEraceLimit) {
                 Destroy(this.gameObject);
             }
         }
@@ -75,8 +75,8 @@ public class Steak : MonoBehaviour {
 			// time back.
 			if(isGround == false){
                 isGround = true;
-				nextTime = MultipleTimer.Instance.channel[0].time;
-				steakEraceLimit =	MultipleTimer.Instance.channel[0].time + steakEraceTime;
+				nextTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time;
+				steakEraceLimit =	MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + steakEraceTime;
             }
 		}
 

@@ -55,7 +55,7 @@ public class SteakManager : MonoBehaviour {
 	void makeSteak(){
 		Sound.PlaySe("juu", Sound.SE_CHANNEL.SE_CHANNEL_SE_1);
 		isMakeSteak	= true;
-		nextTime    = MultipleTimer.Instance.channel[0].time + interval;
+		nextTime    = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time + interval;
 		bakeSteakObj.SetActive(true);
 	}
 	
@@ -69,7 +69,7 @@ public class SteakManager : MonoBehaviour {
 		}
 
 		// ステーキを降らせる
-		if(MultipleTimer.Instance.channel[0].time > nextTime && isMakeSteak == true){
+		if(MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time > nextTime && isMakeSteak == true){
 					Sound.StopSe(Sound.SE_CHANNEL.SE_CHANNEL_SE_1);
 					Sound.PlaySe("puyon", Sound.SE_CHANNEL.SE_CHANNEL_SE_2);
 					// ステーキオブジェクトを生成

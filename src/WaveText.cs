@@ -92,7 +92,7 @@ public class WaveText : MonoBehaviour {
                 break;
             case ACTION_STATE.ACTION_STATE_MOVE_CENTER:
                 // This runs on game time, so the banner stops while the game is paused.
-                this.gameObject.transform.position += targeVec.normalized * moveAmount * MultipleTimer.Instance.channel[0].deltaTime;
+                this.gameObject.transform.position += targeVec.normalized * moveAmount * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
 
                 if (this.gameObject.transform.position.x < slideTargetPos.x)
                 {
@@ -111,7 +111,7 @@ public class WaveText : MonoBehaviour {
             case ACTION_STATE.ACTION_STATE_MOVE_STAY:
                 break;
             case ACTION_STATE.ACTION_STATE_MOVE_LEFT:
-                this.gameObject.transform.position += targeVec.normalized * moveAmount * MultipleTimer.Instance.channel[0].deltaTime;
+                this.gameObject.transform.position += targeVec.normalized * moveAmount * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
                 if (this.gameObject.transform.position.x < slideTargetPos.x) {
                     actionState = ACTION_STATE.ACTION_STATE_END;
                     gameObject.SetActive(false);

@@ -43,10 +43,10 @@ public class addScore : MonoBehaviour
         Vector3 pos = gameObject.transform.position;
         float dAlp = 0;
 
-        gameObject.transform.position = new Vector3(pos.x, pos.y+addY* MultipleTimer.Instance.channel[0].deltaTime, 0);
-        if(MultipleTimer.Instance.channel[0].time>=(actStartTime+alphaStartDelay))
+        gameObject.transform.position = new Vector3(pos.x, pos.y+addY* MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime, 0);
+        if(MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time>=(actStartTime+alphaStartDelay))
         {
-            dAlp = addAlpha* MultipleTimer.Instance.channel[0].deltaTime;
+            dAlp = addAlpha* MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
         }
         // A combo of 1 up to the list length takes comboColorList[combo-1]. Higher combos cycle
         // through the rainbow instead.
@@ -56,7 +56,7 @@ public class addScore : MonoBehaviour
         }
         else
         {
-            rainbowValue += 3 * MultipleTimer.Instance.channel[0].deltaTime;
+            rainbowValue += 3 * MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].deltaTime;
             Color rbColor = getRainbow(rainbowValue);
             comboTextMesh.color = new Color(rbColor.r, rbColor.g, rbColor.b, comboTextMesh.color.a + dAlp);
         }
@@ -76,7 +76,7 @@ public class addScore : MonoBehaviour
         comboNo = combo;
         comboTextMesh.text = "COMBO " + combo.ToString();
         scoreTextMesh.text = "29 × " + combo.ToString();
-        actStartTime = MultipleTimer.Instance.channel[0].time;
+        actStartTime = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time;
         gameObject.transform.position = new Vector3(pos.x, pos.y , 0);
         gameObject.SetActive(true);
     }

@@ -58,11 +58,11 @@ public class FlowTests : GameTest
         Host.Tap("PauseButton");
         Assert.True(Obj("PauseMenu").activeSelf);
         Vector3 flying = steak.transform.position, walking = customer.transform.position;
-        float clock = MultipleTimer.Instance.channel[0].time;
+        float clock = MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time;
         Wait(1);
         Assert.Equal(flying, steak.transform.position);
         Assert.Equal(walking, customer.transform.position);
-        Assert.Equal(clock, MultipleTimer.Instance.channel[0].time);
+        Assert.Equal(clock, MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time);
         Assert.Equal(0, gc.Player.GetComponent<Animator>().speed);
         Assert.Equal(0, customer.GetComponent<Animator>().speed);
         Assert.Null(Playing(SE_CHANNEL_SE_1));
@@ -75,7 +75,7 @@ public class FlowTests : GameTest
         Step();
         Assert.True(steak.transform.position.x > flying.x);
         Assert.True(customer.transform.position.x < walking.x);
-        Assert.True(MultipleTimer.Instance.channel[0].time > clock);
+        Assert.True(MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].time > clock);
     }
 
     [Fact]
@@ -112,7 +112,7 @@ public class FlowTests : GameTest
         gc.stageButtonClick();
         Step();
         Assert.Contains("[Scene] StageSelect loaded", Output);
-        Assert.Equal(1, MultipleTimer.Instance.channel[0].timeScale);
+        Assert.Equal(1, MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale);
         gc = Round();
         gc.gameOver();
         Step();

@@ -224,7 +224,7 @@ public class RoundTests : GameTest
         Customer(-5);
         Until(() => Obj("Hukidasi").activeSelf, 1);
         Assert.Equal("ヒレステーキ４００グラムください", TextOf("HukidasiText"));
-        Assert.Equal(0, MultipleTimer.Instance.channel[0].timeScale);
+        Assert.Equal(0, MultipleTimer.Instance.channel[(int)MultipleTimer.CHANNEL.CHANNEL_GAME].timeScale);
         Assert.True(gc.pausableScript.pausing);
         Wait(0.5f);
         Assert.Null(Playing(SE_CHANNEL_MAX));
