@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cycles the TextMesh color. Each channel is a cosine shifted by 2 rad, and one full cycle takes
-/// about 6.7 frames, since value rises 0.05 per frame and the period is 1/3 in value.
+/// 20 frames, since value rises 0.05 per frame and the period is 1 in value.
 /// </summary>
 public class testText : MonoBehaviour {
 
